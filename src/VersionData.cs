@@ -1,0 +1,7 @@
+namespace garvizo
+{
+    public class VersionData
+    {
+        public int zipVer;
+    }
+}

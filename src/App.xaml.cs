@@ -22,7 +22,8 @@ namespace garvizo
             {
                 string name = assemblyName.Name + ".dll";
                 resourceName = assemblyName.CultureInfo.Equals(CultureInfo.InvariantCulture) ? name : string.Format("{0}\\{1}", assemblyName.CultureInfo, name);
-                return Assembly.Load(garvizo.Properties.Resources.ICSharpCode_SharpZipLib);
+                if (assemblyName.Name == "ICSharpCode.SharpZipLib")
+                    return Assembly.Load(garvizo.Properties.Resources.ICSharpCode_SharpZipLib);
             }
             
             using (Stream stream = thisAssembly.GetManifestResourceStream(resourceName))

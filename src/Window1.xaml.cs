@@ -91,8 +91,8 @@ namespace garvizo
                 for (int i = 1; i < num; i++)
                 {
                     string arg = args[i];
-                    arg = arg.Replace("-", "");
-                    string[] param = arg.Split('=');
+                    arg = arg.TrimStart('-');
+                    string[] param = arg.Split(new char[] { '=' }, 2);
                     if (param.Length == 2)
                     {
                         if (param[0] == "setSetupName")
@@ -148,20 +148,18 @@ namespace garvizo
 			}
             //得到输入流和准备输出的流
 
-            Stream stream = response.GetResponseStream();
-            Stream output = new FileStream(save_url, FileMode.Create);
-
-            //写入文件流
-            byte[] bytes = new byte[1024];
-            int size = stream.Read(bytes, 0, bytes.Length);
-            while (size > 0)
+            using (Stream stream = response.GetResponseStream())
+            using (Stream output = new FileStream(save_url, FileMode.Create))
             {
-                output.Write(bytes, 0, size);
-                size = stream.Read(bytes, 0, bytes.Length);
+                //写入文件流
+                byte[] bytes = new byte[1024];
+                int size = stream.Read(bytes, 0, bytes.Length);
+                while (size > 0)
+                {
+                    output.Write(bytes, 0, size);
+                    size = stream.Read(bytes, 0, bytes.Length);
+                }
             }
-
-            stream.Close();
-            output.Close();
 
             if (OnFileDown != null)
                 OnFileDown();

@@ -135,7 +135,7 @@ namespace garvizo
         }
 
         //下载文件
-        public void DownloadHttpFile(string http_url, string save_url, Action OnFileDown)
+        public void DownloadHttpFile(string http_url, string save_path, Action OnFileDown)
 		{
 			WebResponse response = null;
 			WebRequest wReq = null;
@@ -149,7 +149,7 @@ namespace garvizo
             //得到输入流和准备输出的流
 
             using (Stream stream = response.GetResponseStream())
-            using (Stream output = new FileStream(save_url, FileMode.Create))
+            using (Stream output = new FileStream(save_path, FileMode.Create))
             {
                 //写入文件流
                 byte[] bytes = new byte[1024];

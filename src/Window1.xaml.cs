@@ -87,8 +87,7 @@ namespace garvizo
 
             if (args != null)
             {
-                int num = args.Length;
-                for (int i = 1; i < num; i++)
+                for (int i = 1; i < args.Length; i++)
                 {
                     string arg = args[i];
                     arg = arg.TrimStart('-');
@@ -123,8 +122,7 @@ namespace garvizo
             if (index == -1)
                 return;
 
-            string localPath = System.AppDomain.CurrentDomain.BaseDirectory;
-            string filePath = localPath + "login_param.txt";
+            string filePath = AppDomain.CurrentDomain.BaseDirectory + "login_param.txt";
             if (!File.Exists(filePath))
                 File.Create(filePath).Close();
 
